@@ -90,5 +90,16 @@ namespace Brateria.Metadata.Tests
             Assert.Equal("b", Assert.Single(claimed).FileName);
             Assert.Empty(db.ChangeTracker.Entries());
         }
+
+        [Fact]
+        public void DesignTimeScriptKeepsSqlServerRules()
+        {
+            using var db = new SqlDesignTimeDbContextFactory().CreateDbContext(new string[0]);
+            var script = db.Database.GenerateCreateScript();
+
+            Assert.Contains("[PropertyName] nvarchar(400)", script);
+            Assert.Contains("CREATE UNIQUE INDEX [IX_DocumentFiles_FileName] ON [DocumentFiles] ([FileName])", script);
+            Assert.DoesNotContain("Claimed", script);
+        }
     }
 }
