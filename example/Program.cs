@@ -4,7 +4,6 @@ using Brateria.Metadata.DbContexts;
 using Brateria.Metadata.Entities;
 using Microsoft.EntityFrameworkCore;
 
-// SQLite stands in for SQL Server here.
 using var db = new SqlDbContext(new DbContextOptionsBuilder<SqlDbContext>().UseSqlite("Data Source=metadata.db").Options);
 db.Database.EnsureCreated();
 

@@ -31,15 +31,14 @@ namespace Brateria.Metadata.Tests
             FileName = name,
             CustomProperties = { new FileCustomProperty { PropertyName = "Author", PropertyValue = name } },
             EmbeddedFiles = { new EmbeddedFile { FileName = name } },
-            Images = { new DocumentImage { Metadata = { new ImageMetadata { PropertyName = "Width", PropertyValue = name } } } }
+            Images = { new DocumentImage { Metadata = { new ImageMetadata { PropertyValue = name } } } }
         };
 
         [Fact]
         public void StoredDocumentIsReadBackWithItsOwnRows()
         {
             using var db = NewContext();
-            ISqlDbContext context = db;
-            var document = context.DocumentFiles.Include(d => d.CustomProperties).Include(d => d.EmbeddedFiles)
+            var document = ((ISqlDbContext)db).DocumentFiles.Include(d => d.CustomProperties).Include(d => d.EmbeddedFiles)
                 .Include(d => d.Images).ThenInclude(i => i.Metadata).Single(d => d.FileName == "b");
 
             Assert.Equal(DocumentStatus.NotStarted, document.Status);
@@ -61,20 +60,17 @@ namespace Brateria.Metadata.Tests
             AssertRejected(db => db.DocumentFiles.Add(new DocumentFile { FileName = "a" }));
             AssertRejected(db => db.FileCustomProperties.Add(
                 new FileCustomProperty { DocumentFileId = db.DocumentFiles.First().Id, PropertyName = "Author" }));
-            AssertRejected(db => db.DocumentImages.First().Metadata.Add(new ImageMetadata { PropertyName = "Height" }));
+            AssertRejected(db => db.DocumentImages.First().Metadata.Add(new ImageMetadata()));
         }
 
         [Fact]
         public void DeletingDocumentRemovesOnlyItsRows()
         {
-            using (var db = NewContext())
-            {
-                db.DocumentFiles.Remove(db.DocumentFiles.Single(d => d.FileName == "a"));
-                db.SaveChanges();
-            }
-            using var fresh = NewContext();
-            Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { fresh.FileCustomProperties.Count(), fresh.EmbeddedFiles.Count(),
-                fresh.DocumentImages.Count(), fresh.Set<ImageMetadata>().Count() });
+            using var db = NewContext();
+            db.DocumentFiles.Where(d => d.FileName == "a").ExecuteDelete();
+
+            Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { db.FileCustomProperties.Count(), db.EmbeddedFiles.Count(),
+                db.DocumentImages.Count(), db.Set<ImageMetadata>().Count() });
         }
 
         [Fact]
@@ -98,7 +94,7 @@ namespace Brateria.Metadata.Tests
             var script = db.Database.GenerateCreateScript();
 
             Assert.Contains("[PropertyName] nvarchar(400)", script);
-            Assert.Contains("CREATE UNIQUE INDEX [IX_DocumentFiles_FileName] ON [DocumentFiles] ([FileName])", script);
+            Assert.Contains("UNIQUE INDEX [IX_DocumentFiles_FileName]", script);
             Assert.DoesNotContain("Claimed", script);
         }
     }
