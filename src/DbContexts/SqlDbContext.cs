@@ -29,17 +29,17 @@ namespace Brateria.Metadata.DbContexts
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            modelBuilder.Entity<DocumentFile>().HasKey(r => r.Id);
+            modelBuilder.Entity<DocumentFile>().HasKey(d => d.Id);
 
             // Composite key, so a document holds at most one value per property name; a second row
             // with the same name fails to save.
-            modelBuilder.Entity<FileCustomProperty>().HasKey(rp => new { rp.DocumentFileId, rp.PropertyName });
+            modelBuilder.Entity<FileCustomProperty>().HasKey(cp => new { cp.DocumentFileId, cp.PropertyName });
 
             modelBuilder.Entity<DocumentFile>()
-                .HasMany(r => r.CustomProperties)
+                .HasMany(d => d.CustomProperties)
                 .WithOne(cp => cp.DocumentFile)
                 .HasForeignKey(cp => cp.DocumentFileId)
-                .HasPrincipalKey(r => r.Id);
+                .HasPrincipalKey(d => d.Id);
 
             modelBuilder.Entity<DocumentFile>(b =>
             {
